@@ -14,7 +14,7 @@ builder.Services.AddApiVersioning()
     .AddControllers();
 
 var app = builder.Build();
-using var scope = app.Services.CreateScope();
-scope.ServiceProvider.GetRequiredService<BaseDbContext>().Database.EnsureCreated();
+using (var scope = app.Services.CreateScope())
+    scope.ServiceProvider.GetRequiredService<BaseDbContext>().Database.EnsureCreated();
 app.MapControllers();
 app.Run();
