@@ -38,7 +38,7 @@ public class ResPartnerController : ApiControllerBase
             // The filter query string is JSON; its default "{ }" yields an empty model, and
             // explicit query parameters below overwrite any Sort, paging, Type, UserId or
             // IsSmallStreet it carried, so those fields in the JSON have no effect.
-            var queryModel = System.Text.Json.JsonSerializer.Deserialize<ResPartnerQueryModel>(filter);
+            var queryModel = System.Text.Json.JsonSerializer.Deserialize<ResPartnerQueryModel>(filter, System.Text.Json.JsonSerializerOptions.Web);
             queryModel.Sort = sort;
             queryModel.PageSize = size;
             queryModel.CurrentPage = page;

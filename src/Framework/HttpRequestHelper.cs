@@ -1,4 +1,4 @@
-// Sign-in stand-in: the caller's application comes from the header X-Actor-Application-Id.
+// Sign-in stand-in: the caller's application comes from a header.
 namespace GALREVAN.Framework.ApiUtils.Utils;
 
 public record Actor(Guid ApplicationId);
