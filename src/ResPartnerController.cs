@@ -87,8 +87,7 @@ public class ResPartnerController : ApiControllerBase
             {
                 // Contacts are looked up by the partner id as a string reference, not by a typed
                 // key.
-                var contactRespose = await _resContactService.GetContactsByRefAsync(appId, id.ToString());
-                res.Contacts = contactRespose;
+                res.Contacts = await _resContactService.GetContactsByRefAsync(appId, id.ToString());
             }
 
 
@@ -116,8 +115,7 @@ public class ResPartnerController : ApiControllerBase
     public async Task<IActionResult> CheckCodeByTypeIsAvailble(string type, string code) =>
         await ExecuteFunction(async (user, applicationId) =>
         {
-            var appId = applicationId ?? user.ApplicationId;
-            return await _resPartnerService.IsCodeByTypeAvailable(appId, type, null, code);
+            return await _resPartnerService.IsCodeByTypeAvailable(applicationId ?? user.ApplicationId, type, null, code);
         }
     );
 }
